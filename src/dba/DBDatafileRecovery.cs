@@ -4,10 +4,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 
-using Bal=Lorvolin.Bus.Asx.Logic.AsBAL;
-using Do=Lorvolin.Bus.Asx.Logic.AsDO;
-using Ex=Lorvolin.Bus.Asx.Logic.AsEXC;
-using Ut=Lorvolin.Bus.Asx.Logic.AsUTI;
 using SqlClient=System.Data.SQLite;
 using APLog=Lorvolin.Bus.Asx.FW.APLogLib.APLog;
 

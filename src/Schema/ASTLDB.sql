@@ -1,0 +1,1 @@
+-- ASTLDB: the timeline database (astldb.db).
