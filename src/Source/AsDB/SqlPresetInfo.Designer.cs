@@ -4,10 +4,8 @@ using System.Data;
 using System.Data.SQLite;
 using System.Data.SqlClient;
 using Lorvolin.Bus.Asx.FW.APLogLib;
-using Lorvolin.Bus.Asx.FW.MiscLib;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
-using Lorvolin.Bus.Asx.FW.SettingLib;
 
 namespace Lorvolin.Bus.Asx.Logic.AsDB
 {
