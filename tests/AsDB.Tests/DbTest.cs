@@ -1,6 +1,9 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Xunit;
 
@@ -70,8 +73,20 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
             }
         }
 
+        /// <summary>3DES text as the database stores passwords.</summary>
+        protected static string Encrypt(string plain)
+        {
+            using (TripleDES tdes = TripleDES.Create())
+            using (ICryptoTransform encryptor = tdes.CreateEncryptor(DBCommon.TDesKey, DBCommon.TDesIV))
+            {
+                byte[] data = Encoding.UTF8.GetBytes(plain);
+                return Convert.ToBase64String(encryptor.TransformFinalBlock(data, 0, data.Length));
+            }
+        }
+
         public void Dispose()
         {
+            typeof(DBDataTable).GetField("_cameraTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             SQLiteConnection.ClearAllPools();
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
