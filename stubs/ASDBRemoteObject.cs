@@ -1,0 +1,39 @@
+// STAND-IN: in the full system ASDBRemoteObjectManager hands out the management server's remote ASDB object.
+// No such server can be had here, so this stand-in answers in-process from this machine's "Default" database
+// through the project's own classes.
+using Lorvolin.Bus.Asx.FW.Account;
+using Lorvolin.Bus.Asx.FW.DBConnectionLib;
+using Lorvolin.Bus.Asx.Logic.AsDB;
+
+namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
+{
+    /// <summary>Stand-in for the manager of the management server's remote objects.</summary>
+    public class ASDBRemoteObjectManager
+    {
+        private static readonly ASDBRemoteObjectManager _instance = new ASDBRemoteObjectManager();
+
+        public static ASDBRemoteObjectManager Instance
+        {
+            get { return _instance; }
+        }
+
+        /// <summary>The management server's database object.</summary>
+        public ASDBRemoteObject ASDB { get; } = new ASDBRemoteObject();
+    }
+
+    /// <summary>Stand-in for the management server's database object.</summary>
+    public class ASDBRemoteObject
+    {
+        /// <summary>The user's account data, as the management server's database holds it.</summary>
+        public bool LoadData(string userId, ref AccountDataSet accountDataSet)
+        {
+            using (SqlLogOnUserInfo sql = new SqlLogOnUserInfo())
+            {
+                sql.UserId = userId;
+                SQLiteDBConnection.ExecTransCommand(sql.LoadLogOnUserInfoExecTrans, 0, 1000);
+                accountDataSet = sql.AccountData;
+            }
+            return true;
+        }
+    }
+}
