@@ -1,9 +1,12 @@
 // STAND-IN: in the full system ASDBRemoteObjectManager hands out the management server's remote ASDB object.
 // No such server can be had here, so this stand-in answers in-process from this machine's "Default" database
 // through the project's own classes.
+using System.Collections.Generic;
 using Lorvolin.Bus.Asx.FW.Account;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.AsDB;
+using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
+using Lorvolin.Bus.Asx.Logic.Setting.ExDeviceSettingModel;
 
 namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
 {
@@ -34,6 +37,34 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
                 accountDataSet = sql.AccountData;
             }
             return true;
+        }
+
+        /// <summary>The external device setting, through ExDeviceInfoModuleSub.</summary>
+        public int GetExDeviceSettingInfo(out ExDeviceSetting exdeviceInfo)
+        {
+            ExDeviceInfoModuleSub sub = new ExDeviceInfoModuleSub();
+            try
+            {
+                return sub.GetExDeviceSettingInfo(out exdeviceInfo);
+            }
+            finally
+            {
+                sub.Dispose();
+            }
+        }
+
+        /// <summary>The external device links, through ExDeviceInfoModuleSub.</summary>
+        public int GetExDeviceLinkageInfo(out List<ExDeviceLinkageModel> exdeviceLinkageInfo)
+        {
+            ExDeviceInfoModuleSub sub = new ExDeviceInfoModuleSub();
+            try
+            {
+                return sub.GetExDeviceLinkageInfo(out exdeviceLinkageInfo);
+            }
+            finally
+            {
+                sub.Dispose();
+            }
         }
     }
 }

@@ -292,6 +292,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             newExDeviceLinkageModel.CameraID = exdSrc.CameraID;
             newExDeviceLinkageModel.Action = exdSrc.Action;
             newExDeviceLinkageModel.ActionTargetID = exdSrc.ActionTargetID;
+            newExDeviceLinkageModel.AlarmType = exdSrc.AlarmType;
             newExDeviceLinkageModel.LightingType = exdSrc.LightingType;
             newExDeviceLinkageModel.LightingTime = exdSrc.LightingTime;
             newExDeviceLinkageModel.BuzzerType = exdSrc.BuzzerType;
