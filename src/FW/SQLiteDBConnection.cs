@@ -30,14 +30,24 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
 
         /// <summary>Opens the named database and begins a transaction.</summary>
         public SQLiteDBConnection(string connectionName)
-            : this(new SQLiteConnection(GetConnectionString(connectionName)))
+            : this(GetConnectionString(connectionName), connectionName == "Default")
         {
         }
 
-        private SQLiteDBConnection(SQLiteConnection connection)
+        /// <summary>The main database gets the timeline database attached as ASTLDB, when that file is there.</summary>
+        private SQLiteDBConnection(string connectionString, bool attachTimeLine)
         {
-            _connection = connection;
+            _connection = new SQLiteConnection(connectionString);
             _connection.Open();
+            string timeLinePath = attachTimeLine ? new SQLiteConnectionStringBuilder(GetConnectionString("TimeLineLocal")).DataSource : null;
+            if (timeLinePath != null && File.Exists(timeLinePath))
+            {
+                using (SQLiteCommand attach = new SQLiteCommand("ATTACH DATABASE @path AS ASTLDB", _connection))
+                {
+                    attach.Parameters.AddWithValue("@path", timeLinePath);
+                    attach.ExecuteNonQuery();
+                }
+            }
             _transaction = _connection.BeginTransaction();
         }
 
@@ -81,7 +91,7 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
 
         public static int ExecTransCommand(string connectionName, ExecTransCommandCallback callback, int retry, int wait)
         {
-            return Run(GetConnectionString(connectionName), callback, retry, wait);
+            return Run(GetConnectionString(connectionName), connectionName == "Default", callback, retry, wait);
         }
 
         /// <summary>Runs the callback inside the given connection's transaction.</summary>
@@ -103,16 +113,16 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
             {
                 return 1;
             }
-            return Run(BuildConnectionString(path), callback, retry, wait);
+            return Run(BuildConnectionString(path), false, callback, retry, wait);
         }
 
-        private static int Run(string connectionString, ExecTransCommandCallback callback, int retry, int wait)
+        private static int Run(string connectionString, bool attachTimeLine, ExecTransCommandCallback callback, int retry, int wait)
         {
             for (int count = 0; ; count++)
             {
                 try
                 {
-                    using (SQLiteDBConnection dbConnect = new SQLiteDBConnection(new SQLiteConnection(connectionString)))
+                    using (SQLiteDBConnection dbConnect = new SQLiteDBConnection(connectionString, attachTimeLine))
                     {
                         callback(dbConnect);
                         dbConnect.Commit();

@@ -174,6 +174,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     {
                         NetworkMicModel info = new NetworkMicModel();
 
+                        info.NetworkMicId = _id;
                         info.LinkageCameraId = Convert.ToInt32(dataReader["LINKAGE_CAMERA_ID"]);
                         info.AVTimingRevision = Convert.ToBoolean(Convert.ToInt32(dataReader["AV_TIMING_REVISION"]));
 
@@ -230,6 +231,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                         NetworkMicModel info = new NetworkMicModel();
 
                         info.NetworkMicId = Convert.ToInt32(dataReader["NETWORK_MIC_ID"]);
+                        info.LinkageCameraId = _id;
                         info.AVTimingRevision = Convert.ToBoolean(Convert.ToInt32(dataReader["AV_TIMING_REVISION"]));
 
                         if (!_micLinkageCamInfo.ContainsKey(info.LinkageCameraId))

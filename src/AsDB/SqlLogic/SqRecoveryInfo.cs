@@ -173,12 +173,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             // 
             // ASDBRecoveryInfo
             // 
-            this.ASDBRecoveryInfo.CommandText = "SELECT DATABASEPROPERTYEX(\'ASDB\', \'Collation\')";
+            this.ASDBRecoveryInfo.CommandText = "SELECT file FROM pragma_database_list WHERE name = \'main\'";
             this.ASDBRecoveryInfo.Connection = this.sqlConnection;
             // 
             // ASTLDBRecoveryInfo
             // 
-            this.ASTLDBRecoveryInfo.CommandText = "SELECT DATABASEPROPERTYEX(\'ASTLDB\', \'Collation\')";
+            this.ASTLDBRecoveryInfo.CommandText = "SELECT file FROM pragma_database_list WHERE name = \'ASTLDB\'";
             this.ASTLDBRecoveryInfo.Connection = this.sqlConnection;
         }
         #endregion 抜き出し

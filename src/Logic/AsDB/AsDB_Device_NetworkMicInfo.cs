@@ -85,6 +85,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             SQLiteDBConnection.ExecTransCommand(this._sqlMicLinkageInfo.GetNetworkMicInfo, 0, 1000);
             CameraModel micCcommonInfo = this._sqlMicLinkageInfo.NetworkMic;
+            if (micCcommonInfo == null)
+            {
+                micInfo = new EquipmentModel();
+                return 1;
+            }
             EquipmentInfo _equipmentInfo = new EquipmentInfo();
 
             if (_equipmentInfo.GetEquipmentInfo(micCcommonInfo.EquipmentId, out micInfo) != DBReturnCode.SUCCESSFUL)
