@@ -767,6 +767,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             {
                 SQLiteDBConnection.ExecTransCommandCallback execTransCommandCallback = null;
                 execTransCommandCallback = new SQLiteDBConnection.ExecTransCommandCallback(this.sqlTimeLineInfo.SelectLifetimeExecTrans);
+                this.sqlTimeLineInfo.DataLifeTime = new DateTime();
 
                 if (serverUrl.Length > 0)
                 {
