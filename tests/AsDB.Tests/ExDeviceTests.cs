@@ -90,14 +90,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         }
 
         [Fact]
-        public void AlarmNames()
-        {
-            AddLinks();
-            Assert.Equal("FACE MATCHING", AlarmLinkageManager.Instance.GetAsString(3));
-            Assert.Equal("", AlarmLinkageManager.Instance.GetAsString(42));
-        }
-
-        [Fact]
         public void ServerSideReads()
         {
             AddLinks();

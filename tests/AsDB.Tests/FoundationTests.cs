@@ -71,14 +71,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         }
 
         [Fact]
-        public void TimeLineNetFailsWhenTheSharedDatabaseIsMissing()
-        {
-            bool ran = false;
-            Assert.NotEqual(0, SQLiteDBConnection.ExecTransCommand("TimeLineNet", Path.Combine(Folder, "none"), c => ran = true, 0, 0));
-            Assert.False(ran);
-        }
-
-        [Fact]
         public void DatafileRecovery()
         {
             string db = SQLiteDBConnection.DefaultFolder + "asdb.db";

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using static Lorvolin.Bus.Asx.Logic.AsDB.SqlCommandHelper;
 
 namespace Lorvolin.Bus.Asx.Logic.AsDB
 {
@@ -435,35 +436,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 }
             }
             this.TimeLineColRangeModels = models;
-        }
-
-        /// <summary>名前と値を交互に並べたパラメータ付きのコマンド</summary>
-        private static SQLiteCommand NewCommand(string commandText, params object[] parameters)
-        {
-            SQLiteCommand command = new SQLiteCommand(commandText);
-            for (int i = 0; i < parameters.Length; i += 2)
-            {
-                command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1] ?? DBNull.Value);
-            }
-            return command;
-        }
-
-        private static void Exec(SQLiteDBConnection dbConnect, SQLiteCommand command)
-        {
-            if (dbConnect == null)
-            {
-                throw new ArgumentNullException("dbConnect");
-            }
-            dbConnect.ExecCommand(command, 0, 1000);
-        }
-
-        private static SQLiteDataReader Query(SQLiteDBConnection dbConnect, SQLiteCommand command)
-        {
-            if (dbConnect == null)
-            {
-                throw new ArgumentNullException("dbConnect");
-            }
-            return dbConnect.ExecQuery(command, 0, 1000);
         }
 
         #endregion
