@@ -7,6 +7,7 @@ using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.DBCommon;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
+using static Lorvolin.Bus.Asx.Logic.AsDB.SqlCommandHelper;
 
 namespace Lorvolin.Bus.Asx.Logic.AsDB
 {
@@ -61,8 +62,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void UserAuthenticationExecTrans(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.UserAuthenticationExecTrans()");
-            CheckConnection(dbConnect);
-
             this.sqlUserAuthentication.Parameters["@userId"].Value = this.DataUserDataModel.UserId;
             this.sqlUserAuthentication.Parameters["@password"].Value = this.DataUserDataModel.Password;
             this.Result = this.ReadUser(dbConnect, this.sqlUserAuthentication, this.DataUserDataModel) ? DBReturnCode.SUCCESSFUL : 1;
@@ -74,13 +73,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void UpdatePasswordExecTrans(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.UpdatePasswordExecTrans()");
-            CheckConnection(dbConnect);
-
             this.sqlUpdatePassword.Parameters["@userId"].Value = this.DataUserDataModel.UserId;
             this.sqlUpdatePassword.Parameters["@oldPassword"].Value = this.DataUserDataModel.OldPassword;
             this.sqlUpdatePassword.Parameters["@newPassword"].Value = this.DataUserDataModel.NewPassword;
             this.sqlUpdatePassword.Parameters["@updateDateTime"].Value = DateTime.Now;
-            this.Result = dbConnect.ExecCommand(this.sqlUpdatePassword, 0, 1000) == 1 ? DBReturnCode.SUCCESSFUL : 1;
+            this.Result = Exec(dbConnect, this.sqlUpdatePassword) == 1 ? DBReturnCode.SUCCESSFUL : 1;
         }
 
         /// <summary>
@@ -89,8 +86,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void GetAutoLogOnUserInfo(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.GetAutoLogOnUserInfo()");
-            CheckConnection(dbConnect);
-
             this.Result = this.ReadUser(dbConnect, this.sqlGetAutoLogOnUser, this.DataUserDataModel) ? DBReturnCode.SUCCESSFUL : 1;
         }
 
@@ -100,11 +95,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void CheckEnablePassExecTrans(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.CheckEnablePassExecTrans()");
-            CheckConnection(dbConnect);
-
             this.Result = 1;
             this.sqlCheckEnablePass.Parameters["@userId"].Value = this.DataUserDataModel.UserId;
-            using (SQLiteDataReader reader = dbConnect.ExecQuery(this.sqlCheckEnablePass, 0, 1000))
+            using (SQLiteDataReader reader = Query(dbConnect, this.sqlCheckEnablePass))
             {
                 if (reader.Read())
                 {
@@ -127,10 +120,8 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void GetAllUserInfo(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.GetAllUserInfo()");
-            CheckConnection(dbConnect);
-
             this._userList = new List<UserDataModel>();
-            using (SQLiteDataReader reader = dbConnect.ExecQuery(this.sqlGetAllUser, 0, 1000))
+            using (SQLiteDataReader reader = Query(dbConnect, this.sqlGetAllUser))
             {
                 while (reader.Read())
                 {
@@ -145,8 +136,6 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void GetUserInfo(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.GetUserInfo()");
-            CheckConnection(dbConnect);
-
             UserDataModel user = new UserDataModel();
             this.sqlGetUser.Parameters["@userSeq"].Value = this.UserSeq;
             this.User = this.ReadUser(dbConnect, this.sqlGetUser, user) ? user : null;
@@ -158,23 +147,13 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public void GetUserCheckInfo(SQLiteDBConnection dbConnect)
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Debug, "SqlUser.GetUserCheckInfo()");
-            CheckConnection(dbConnect);
-
             this.sqlGetUserCheck.Parameters["@userId"].Value = this.DataUserDataModel.UserId;
             this.Result = this.ReadUser(dbConnect, this.sqlGetUserCheck, this.DataUserDataModel) ? DBReturnCode.SUCCESSFUL : 1;
         }
 
-        private static void CheckConnection(SQLiteDBConnection dbConnect)
-        {
-            if (dbConnect == null)
-            {
-                throw new ArgumentNullException("dbConnect");
-            }
-        }
-
         private bool ReadUser(SQLiteDBConnection dbConnect, SQLiteCommand command, UserDataModel user)
         {
-            using (SQLiteDataReader reader = dbConnect.ExecQuery(command, 0, 1000))
+            using (SQLiteDataReader reader = Query(dbConnect, command))
             {
                 if (!reader.Read())
                 {
