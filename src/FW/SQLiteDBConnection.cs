@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Threading;
+using Lorvolin.Bus.Asx.FW.APLogLib;
 
 namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
 {
@@ -45,7 +46,14 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
                 using (SQLiteCommand attach = new SQLiteCommand("ATTACH DATABASE @path AS ASTLDB", _connection))
                 {
                     attach.Parameters.AddWithValue("@path", timeLinePath);
-                    attach.ExecuteNonQuery();
+                    try
+                    {
+                        attach.ExecuteNonQuery();
+                    }
+                    catch (SQLiteException ex)
+                    {
+                        APLog.Print("AsDB", APLog.LogLevel.Error, "ASTLDB not attached: " + ex.Message);
+                    }
                 }
             }
             _transaction = _connection.BeginTransaction();
@@ -94,11 +102,19 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
             return Run(GetConnectionString(connectionName), connectionName == "Default", callback, retry, wait);
         }
 
-        /// <summary>Runs the callback inside the given connection's transaction.</summary>
+        /// <summary>Runs the callback inside the given connection's transaction; 1 when it throws.</summary>
         public static int ExecTransCommand(SQLiteDBConnection dbConnect, ExecTransCommandCallback callback, int retry, int wait)
         {
-            callback(dbConnect);
-            return 0;
+            try
+            {
+                callback(dbConnect);
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                APLog.Print("AsDB", APLog.LogLevel.Error, "ExecTransCommand: " + ex);
+                return 1;
+            }
         }
 
         /// <summary>"TimeLineNet" opens the timeline database shared at serverUrl; 1 when it isn't there.</summary>
@@ -129,11 +145,12 @@ namespace Lorvolin.Bus.Asx.FW.DBConnectionLib
                     }
                     return 0;
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     if (count >= retry)
                     {
-                        throw;
+                        APLog.Print("AsDB", APLog.LogLevel.Error, "ExecTransCommand: " + ex);
+                        return 1;
                     }
                     Thread.Sleep(wait);
                 }

@@ -156,5 +156,24 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 Assert.Equal(1, info.GetASTLDBRecoveryInfo());
             }
         }
+
+        [Fact]
+        public void DamagedTimeLineAndEmptyMainDatabase()
+        {
+            Db("INSERT INTO T_MALARM_LINKAGE VALUES (1, 12, 1, 200)");
+            File.WriteAllText(Path.Combine(Folder, "astldb.db"), new string('x', 8192));
+            using (RecoveryInfo info = new RecoveryInfo())
+            using (AlarmLinkageInfo linkage = new AlarmLinkageInfo())
+            {
+                Assert.Equal(1, info.GetASTLDBRecoveryInfo());
+                Assert.Equal(0, info.GetASDBRecoveryInfo());
+                Collection<AlarmLinkageModel> links;
+                Assert.Equal(0, linkage.GetAlarmLinkageList(out links));
+                Assert.Equal(200, Assert.Single(links).GroupSeq);
+
+                SQLiteDBConnection.SetConnectionString("Default", SQLiteDBConnection.BuildConnectionString(Path.Combine(Folder, "empty.db")));
+                Assert.Equal(1, info.GetASDBRecoveryInfo());
+            }
+        }
     }
 }

@@ -44,12 +44,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         }
 
         [Fact]
-        public void SystemSettingWithoutRowThrows()
+        public void SystemSettingWithoutRowGivesError()
         {
             using (SystemSetting setting = new SystemSetting())
             {
                 SystemSettingModel model;
-                Assert.Throws<ArgumentException>(() => setting.GetSystemSetting(out model));
+                Assert.Equal(1, setting.GetSystemSetting(out model));
             }
         }
 
@@ -57,7 +57,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         public void FailingCallbackIsRolledBackAndRetried()
         {
             int calls = 0;
-            Assert.Throws<InvalidOperationException>(() => SQLiteDBConnection.ExecTransCommand(dbConnect =>
+            Assert.NotEqual(0, SQLiteDBConnection.ExecTransCommand(dbConnect =>
             {
                 calls++;
                 using (var cmd = new System.Data.SQLite.SQLiteCommand("INSERT INTO T_MSYSTEM_SETTING (MANAGEMENT_SEQ) VALUES (" + calls + ")"))

@@ -173,7 +173,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             // 
             // ASDBRecoveryInfo
             // 
-            this.ASDBRecoveryInfo.CommandText = "SELECT file FROM pragma_database_list WHERE name = \'main\'";
+            this.ASDBRecoveryInfo.CommandText = "SELECT file FROM pragma_database_list WHERE name = \'main\' AND EXISTS (SELECT 1 FROM main.sqlite_master)";
             this.ASDBRecoveryInfo.Connection = this.sqlConnection;
             // 
             // ASTLDBRecoveryInfo
