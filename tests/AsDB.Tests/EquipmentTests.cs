@@ -134,6 +134,8 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         public void CamerasByEquipmentAllAndById()
         {
             AddSystem();
+            Db("UPDATE T_MCAMERA SET CAMERA_LOG_PASS = @p0, FRAME_RATE = 7.5 WHERE CAMERA_ID = 12", Encrypt("camPw"));
+            Db("UPDATE T_MEQUIPMENT SET HTTP_PORT_NO = 8001 WHERE EQUIPMENT_ID = 3");
             using (Camera camera = new Camera())
             {
                 Collection<CameraModel> cameras;
@@ -145,6 +147,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 CameraModel model;
                 Assert.Equal(0, camera.GetCameraInfo(12, out model));
                 Assert.Equal((3, "Alpha", "WV", 2), (model.EquipmentId, model.CameraName, model.CatalogName, model.PanTiltType));
+                Assert.Equal(("camPw", 8001, 7.5f), (model.CameraLogPass, model.HttpPortNo, model.FrameRate));
                 Assert.Equal(1, camera.GetCameraInfo(99, out model));
 
                 DataTable table;

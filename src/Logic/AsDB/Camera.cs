@@ -85,17 +85,45 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             foreach (DataRow row in rows)
             {
                 CameraModel cm = new CameraModel();
+                string logPassWord = null;
+                try
+                {
+                    DBCommon.TDesToString(row["CAMERA_LOG_PASS"].ToString(), out logPassWord);
+                }
+                catch
+                {
+                    logPassWord = row["CAMERA_LOG_PASS"].ToString();
+                }
                 cm.CameraId = Convert.ToInt32(row["CAMERA_ID"]);
                 cm.CameraName = row["CAMERA_NAME"].ToString();
                 cm.ChannelId = Convert.ToInt32(row["CHANNEL_ID"]);
                 cm.EquipmentId = Convert.ToInt32(row["EQUIPMENT_ID"]);
                 cm.CatalogName = row["CATALOG_NAME"].ToString();
                 cm.DispCatalogName = row["DISP_CATALOG_NAME"].ToString();
+                cm.EncChannelId = Convert.ToInt32(row["ENC_CHANNEL_ID"]);
                 cm.VersionNo = row["VERSION_NO"].ToString();
+                cm.CameraLogId = row["CAMERA_LOG_ID"].ToString();
+                cm.CameraLogPass = logPassWord;
                 cm.IPAddress = row["IP_ADDRESS"].ToString();
+                cm.HttpPortNo = Convert.ToInt32(row["HTTP_PORT_NO"]);
+                cm.FtpPortNo = Convert.ToInt32(row["FTP_PORT_NO"]);
                 cm.GetTarget = Convert.ToInt32(row["GET_TARGET"]);
                 cm.PanTiltType = Convert.ToInt32(row["PAN_TILT_TYPE"]);
+                cm.TimeZone = Convert.ToInt32(row["TIME_ZONE"]);
+                cm.ResolutionType = Convert.ToInt32(row["RESOLUTION_TYPE"]);
+                cm.FrameRate = Convert.ToSingle(row["FRAME_RATE"]);
                 cm.CompressType = Convert.ToInt32(row["COMPRESS_TYPE"]);
+                cm.AudioBitrate = Convert.ToInt32(row["AUDIO_BIT_RATE"]);
+                cm.AudionInterval = Convert.ToInt32(row["AUDIO_INTERVAL"]);
+                cm.StreamType = Convert.ToInt32(row["STREAM_TYPE"]);
+                cm.InternetModeType = Convert.ToInt32(row["INTERNET_MODE_TYPE"]);
+                cm.AutoTracking = Convert.ToInt32(row["AUTO_TRACKING"]);
+                cm.FourStreamMode = Convert.ToInt32(row["FOUR_STREAM_MODE"]);
+                cm.FourStreamChName = row["FOUR_STREAM_CHANNEL_NAME"].ToString();
+                cm.Mikami = Convert.ToInt32(row["MIKAMI"]);
+                cm.PCMOREnableFlag = Convert.ToBoolean(row["PCMOR_ENABLE_FLG"]);
+                cm.PCMORInitialLearn = Convert.ToInt32(row["PCMOR_INITIAL_LEARN"]);
+                cm.PCMORNormalLearn = Convert.ToInt32(row["PCMOR_NORMAL_LEARN"]);
                 cameraData.Add(cm);
             }
             return cameraData;
