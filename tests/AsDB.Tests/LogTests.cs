@@ -137,6 +137,35 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         }
 
         [Fact]
+        public void PlainReadAfterAReportingReadIsNotFiltered()
+        {
+            using (LogInfo log = new LogInfo())
+            {
+                AddAlarms(log);
+                var none = new Collection<int>();
+                Collection<LogInfoModel> data;
+                Assert.Equal(1, log.GetAlarmLogForReporting(false, Day.Date, Day.Date.AddDays(3), 2, new Collection<string> { "Nowhere" },
+                    new Collection<int> { 5 }, none, none, none, none, new Dictionary<int, Collection<int>> { { 1, new Collection<int> { 10, 102 } } }, out data));
+                Assert.Equal(0, log.GetAlarmLog(true, out data));
+                Assert.Equal(3, data.Count);
+            }
+        }
+
+        [Fact]
+        public void ALogHoldsNoValuesOfTheOneBefore()
+        {
+            using (LogInfo log = new LogInfo())
+            {
+                log.AddAlarmLog(Day, "MOTION 1", 10, 101, false, 540, 1, 0, true, Day.AddSeconds(-5));
+                log.AddSystemErrorLogExt("sys ext", 0, 0, "admin");
+                Collection<LogInfoModel> data;
+                Assert.Equal(0, log.GetSystemErrorLog(false, out data));
+                LogInfoModel row = Assert.Single(data);
+                Assert.Equal(("admin", new DateTime(), false), (row.LogUserName, row.CameraDateTime, row.RepFlag));
+            }
+        }
+
+        [Fact]
         public void GetAlarmLog2ReadsAll()
         {
             using (LogInfo log = new LogInfo())
