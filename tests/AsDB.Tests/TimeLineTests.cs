@@ -106,8 +106,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 Assert.Equal(0, info.SelectNewestTimeLineColRangeInfo(1, out ranges));
                 Assert.Equal(2, ranges[0].RecNo);
                 Assert.Equal(1, info.SelectNewestTimeLineColRangeInfo(9, out ranges));
+                info.AddTimeLineColErrorInfo(T, 5, T, T.AddHours(1));
+                info.AddTimeLineColErrorInfo(T, 3, T, T.AddHours(1));
                 Assert.Equal(0, info.SelectTimeLineColRangeEquipmentIdListInfo(out ranges));
-                Assert.Equal(new[] { 1, 3 }, ranges.Select(r => r.EquipmentID));
+                Assert.Equal(new[] { 1, 3, 5 }, ranges.Select(r => r.EquipmentID));
 
                 Collection<TimeLineColRangeResult> results;
                 Assert.Equal(0, info.GetTimeLineColRangeInfo("", "192.0.2.1", 80, out results));
@@ -128,7 +130,8 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 Assert.Equal(1, info.SelectTimeLineColRangeInfo(1, 1, out ranges));
                 Assert.Equal(0, info.SelectTimeLineColRangeInfo(3, 1, out ranges));
                 Assert.Equal(0, info.DeleteAllTimeLineColRangeInfo());
-                Assert.Equal(1, info.SelectTimeLineColRangeEquipmentIdListInfo(out ranges));
+                Assert.Equal(0, info.SelectTimeLineColRangeEquipmentIdListInfo(out ranges));
+                Assert.Equal(new[] { 3, 5 }, ranges.Select(r => r.EquipmentID));
             }
         }
 

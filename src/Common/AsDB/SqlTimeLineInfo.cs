@@ -217,7 +217,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             APLog.Print("AsDB", APLog.LogLevel.Debug, "SqlTimeLineInfo.SelectTimeLineColRangeEquipmentIDListExecTrans()");
             this.ReadColRangeModels(dbConnect, NewCommand(
-                "SELECT EQUIPMENT_ID, 0 REC_NO, MIN(PERIOD_START) PERIOD_START, MAX(PERIOD_END) PERIOD_END FROM T_MTIMELINE_COL_RANGE GROUP BY EQUIPMENT_ID ORDER BY EQUIPMENT_ID"));
+                "SELECT EQUIPMENT_ID, 0 REC_NO, MIN(PERIOD_START) PERIOD_START, MAX(PERIOD_END) PERIOD_END FROM T_MTIMELINE_COL_RANGE GROUP BY EQUIPMENT_ID\r\n" +
+                "UNION ALL SELECT EQUIPMENT_ID, 0, MIN(PERIOD_START), MAX(PERIOD_END) FROM T_MTIMELINE_COL_ERROR\r\n" +
+                "WHERE EQUIPMENT_ID NOT IN (SELECT EQUIPMENT_ID FROM T_MTIMELINE_COL_RANGE) GROUP BY EQUIPMENT_ID ORDER BY EQUIPMENT_ID"));
         }
 
         public void DeleteTimeLineColRangeExecTrans(SQLiteDBConnection dbConnect)
