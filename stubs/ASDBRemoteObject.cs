@@ -3,7 +3,6 @@
 // through the project's own classes.
 using System.Collections.Generic;
 using Lorvolin.Bus.Asx.FW.Account;
-using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.AsDB;
 using Lorvolin.Bus.Asx.Logic.DataModel.SettingDataModel;
 using Lorvolin.Bus.Asx.Logic.Setting.ExDeviceSettingModel;
@@ -27,16 +26,16 @@ namespace Lorvolin.Bus.Asx.Logic.ASDBRemoteObject
     /// <summary>Stand-in for the management server's database object.</summary>
     public class ASDBRemoteObject
     {
-        /// <summary>The user's account data, as the management server's database holds it.</summary>
+        /// <summary>The user's account data, ready to use, as the local load makes it.</summary>
         public bool LoadData(string userId, ref AccountDataSet accountDataSet)
         {
-            using (SqlLogOnUserInfo sql = new SqlLogOnUserInfo())
+            using (LogOnUserInfoProvider provider = new LogOnUserInfoProvider())
             {
-                sql.UserId = userId;
-                SQLiteDBConnection.ExecTransCommand(sql.LoadLogOnUserInfoExecTrans, 0, 1000);
-                accountDataSet = sql.AccountData;
+                provider.UserId = userId;
+                bool ret = provider.LoadData();
+                accountDataSet = provider.AccountData;
+                return ret;
             }
-            return true;
         }
 
         /// <summary>The external device setting, through ExDeviceInfoModuleSub.</summary>

@@ -131,7 +131,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
             {
                 provider.UserId = "guard";
                 Assert.True(provider.LoadDataRemote());
-                Assert.Equal(10, Assert.Single(provider.AccountData.T_MEQUIP_ACC_LEVEL.Select())["EQUIPMENT_ID"]);
+                var row = Assert.Single(provider.AccountData.T_MEQUIP_ACC_LEVEL.Select());
+                Assert.Equal(10, row["EQUIPMENT_ID"]);
+                Assert.Equal("other", row["EQUIPMENT_LOG_PASS"]);
             }
         }
     }
