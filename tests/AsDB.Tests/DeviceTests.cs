@@ -28,6 +28,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 Collection<FMServerCameraInfoModel.FMSERVER_CAMERA_INFO> cameras;
                 Assert.Equal(0, info.GetFMServerCameraList(out cameras));
                 Assert.Equal(new[] { 40, 41, 50 }, cameras.Select(c => c.CameraID));
+
+                Db("INSERT INTO T_MFMSERVER_CAMERA VALUES (5, 51, 3000000000, 'g-51')");
+                Assert.Equal(1, info.GetFMServerCameraList(out cameras));
+                Assert.Empty(cameras);
             }
         }
 
@@ -55,6 +59,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
                 Collection<AlarmLinkageModel> links;
                 Assert.Equal(0, info.GetAlarmLinkageList(out links));
                 Assert.Equal(new[] { (1, 12, 1, 200), (2, 11, 3, 100) }, links.Select(l => (l.AlarmLinkageID, l.CameraID, l.AlarmType, l.GroupSeq)));
+
+                Db("INSERT INTO T_MALARM_LINKAGE VALUES (3, 3000000000, 1, 300)");
+                Assert.Equal(1, info.GetAlarmLinkageList(out links));
+                Assert.Empty(links);
             }
         }
 

@@ -65,11 +65,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
         public void EquipmentListInTypeOrderWithCamerasByName()
         {
             AddSystem();
+            AddEquipment(Db, 7, DBEquipmentType.Camera, "cam-none");
             using (EquipmentInfo info = new EquipmentInfo())
             {
                 Collection<EquipmentModel> list;
                 Assert.Equal(0, info.GetEquipmentList(out list));
-                Assert.Equal(new[] { "rec", "rec2", "cam-a", "cam-z", "fm", "pos" }, list.Select(e => e.EquipmentName));
+                Assert.Equal(new[] { "rec", "rec2", "cam-none", "cam-a", "cam-z", "fm", "pos" }, list.Select(e => e.EquipmentName));
 
                 Assert.Equal(0, info.GetASR500EquipmentList(out list));
                 Assert.Equal("rec", Assert.Single(list).EquipmentName);
@@ -167,11 +168,18 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB.Tests
             SQLiteDBConnection.SetConnectionString("Other", CreateDatabase(Path.Combine(Folder, "other.db"), "ASDB.sql"));
             AddEquipment((sql, args) => Exec(SQLiteDBConnection.BuildConnectionString(Path.Combine(Folder, "other.db")), sql, args), 1, DBEquipmentType.Camera, "other-cam");
             AddCamera((sql, args) => Exec(SQLiteDBConnection.BuildConnectionString(Path.Combine(Folder, "other.db")), sql, args), 21, 1, "Other");
+            Exec(SQLiteDBConnection.BuildConnectionString(Path.Combine(Folder, "other.db")), "INSERT INTO T_MFMSERVER_NODE VALUES (4, 1, 'other-node', '198.51.100.9')");
             using (EquipmentInfo info = new EquipmentInfo("Other"))
             {
                 Collection<EquipmentModel> list;
                 info.GetEquipmentList(out list);
                 Assert.Equal("other-cam", Assert.Single(list).EquipmentName);
+
+                List<string> nodes; int ppInfo; string ppName; int enc; string key; string ip;
+                info.GetFMServerNodeList(4, out nodes, out ppInfo, out ppName, out enc, out key);
+                Assert.Equal("other-node", Assert.Single(nodes));
+                info.GetFMServerIP(4, 1, out ip);
+                Assert.Equal("198.51.100.9", ip);
             }
             using (EquipmentInfo info = new EquipmentInfo())
             {

@@ -122,7 +122,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             }
             catch
             {
-
+                // 読み込めない行があれば一部だけの一覧を返さない
+                this._dataFMSCamInfo.Clear();
+                throw;
             }
             finally
             {

@@ -240,10 +240,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                             cameraInfo.GetCameraList(em.EquipmentId, out cameraInfoList);
                         }
 
+                        orderValue[index] = em;
                         foreach (CameraModel cam in cameraInfoList)
                         {
                             orderKey[index] = cam.CameraName;
-                            orderValue[index] = em;
                         }
 
                         index++;
@@ -335,8 +335,15 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             nodeList = new List<string>();
             this._sqlEquipmentInfo.DataEquipmentModel.EquipmentId = eqID;
 
-            SQLiteDBConnection.ExecTransCommand(this._sqlEquipmentInfo.GetFMServerNode,
-                0, 1000);
+            if (this._connection.Length > 0)
+            {
+                SQLiteDBConnection.ExecTransCommand(this._connection, this._sqlEquipmentInfo.GetFMServerNode, 0, 1000);
+            }
+            else
+            {
+                SQLiteDBConnection.ExecTransCommand(this._sqlEquipmentInfo.GetFMServerNode,
+                    0, 1000);
+            }
 
             nodeList = this._sqlEquipmentInfo.SvrNodeList;
             particularPersonServerInfo = this._sqlEquipmentInfo.ParticularPersonServerInfo;
@@ -353,8 +360,15 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             this._sqlEquipmentInfo.DataEquipmentModel.EquipmentId = eqID;
             this._sqlEquipmentInfo.SvrID = svrID;
 
-            SQLiteDBConnection.ExecTransCommand(this._sqlEquipmentInfo.GetFMServerIP,
-                0, 1000);
+            if (this._connection.Length > 0)
+            {
+                SQLiteDBConnection.ExecTransCommand(this._connection, this._sqlEquipmentInfo.GetFMServerIP, 0, 1000);
+            }
+            else
+            {
+                SQLiteDBConnection.ExecTransCommand(this._sqlEquipmentInfo.GetFMServerIP,
+                    0, 1000);
+            }
 
             ipAddress = this._sqlEquipmentInfo.SvrIp;
             return 0;
