@@ -12,7 +12,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
     public class ADConnectInfo : IADConnectInfo, ICommand, IDisposable
     {
         #region フィールド定義
-        private SqADConnectInfo _sqADConnectInfo;
+        private SqlADConnectInfo _sqlADConnectInfo;
         #endregion
 
         #region パブリックメソッド
@@ -33,11 +33,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             APLog.Print("AsDB", APLog.LogLevel.TRACE, "ADConnectInfo.GetADConnectInfo()");
 
-            _sqADConnectInfo = new SqADConnectInfo();
+            _sqlADConnectInfo = new SqlADConnectInfo();
 
-            SQLiteDBConnection.ExecTransCommand(new SQLiteDBConnection.ExecTransCommandCallback(_sqADConnectInfo.GetADConnectSettingInfo), 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(new SQLiteDBConnection.ExecTransCommandCallback(_sqlADConnectInfo.GetADConnectSettingInfo), 0, 1000);
 
-            adConnectSetting = _sqADConnectInfo.ADConnectSetting;
+            adConnectSetting = _sqlADConnectInfo.ADConnectSetting;
 
             return 0;
         }
@@ -52,10 +52,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             if (disposing)
             {
-                if (this._sqADConnectInfo != null)
+                if (this._sqlADConnectInfo != null)
                 {
-                    _sqADConnectInfo.Dispose();
-                    _sqADConnectInfo = null;
+                    _sqlADConnectInfo.Dispose();
+                    _sqlADConnectInfo = null;
                 }
             }
         }

@@ -10,7 +10,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
     /// <summary>
     /// AD設定情報取得クラス
     /// </summary>
-    public class SqADConnectInfo : System.ComponentModel.Component
+    public class SqlADConnectInfo : System.ComponentModel.Component
     {
         #region フィールド定義
         /// <summary>ADConnect設定情報</summary>
@@ -33,12 +33,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         #endregion 抜き出し
 
         #region 抜き出し
-        public SqADConnectInfo()
+        public SqlADConnectInfo()
         {
             InitializeComponent();
         }
 
-        public SqADConnectInfo(System.ComponentModel.IContainer container)
+        public SqlADConnectInfo(System.ComponentModel.IContainer container)
         {
             ///
             /// This call is required by the Windows.Forms Component Designer.
@@ -54,7 +54,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// <param name="dbConnect">接続先のDBへのコネクションID</param>
         public void GetADConnectSettingInfo(SQLiteDBConnection dbConnect)
         {
-            APLog.Print("AsDB", APLog.LogLevel.TRACE, "SqlExDeviceSetting.GetADConnectSettingInfo()");
+            APLog.Print("AsDB", APLog.LogLevel.TRACE, "SqlADConnectInfo.GetADConnectSettingInfo()");
 
             if (dbConnect == null)
             {
@@ -83,10 +83,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                         _adConnectSetting.BaseDN            = Convert.ToString(dataReader["LDAP_BASE_DN"]);
                         _adConnectSetting.LogonUser         = Convert.ToString(dataReader["LDAP_BIND_DN"]);
 
-                        string TestTmp;
-                        DBCommon.TDesToString(Convert.ToString(dataReader["LDAP_PASSWORD"]), out TestTmp);
+                        string logonPassword;
+                        DBCommon.TDesToString(Convert.ToString(dataReader["LDAP_PASSWORD"]), out logonPassword);
 
-                        _adConnectSetting.LogonPassword     = TestTmp;
+                        _adConnectSetting.LogonPassword     = logonPassword;
                         break;
                     }
                 }
