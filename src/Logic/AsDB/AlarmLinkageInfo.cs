@@ -22,14 +22,14 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         // <summary>
         // アラーム連携情報取得DB作成
         // </summary>
-        private SqlAlarmLinkageInfo _sqlSqlFMServerCameraInfo = null;
+        private SqlAlarmLinkageInfo _sqlAlarmLinkageInfo = null;
 
         /// <summary>
         /// コンストラクタ
         /// </summary>
         public AlarmLinkageInfo()
         {
-            this._sqlSqlFMServerCameraInfo = new SqlAlarmLinkageInfo();
+            this._sqlAlarmLinkageInfo = new SqlAlarmLinkageInfo();
         }
 
         #region "IDisposable メンバ関係 "
@@ -50,10 +50,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             if (disposing)
             {
-                if (this._sqlSqlFMServerCameraInfo != null)
+                if (this._sqlAlarmLinkageInfo != null)
                 {
-                    this._sqlSqlFMServerCameraInfo.Dispose();
-                    this._sqlSqlFMServerCameraInfo = null;
+                    this._sqlAlarmLinkageInfo.Dispose();
+                    this._sqlAlarmLinkageInfo = null;
                 }
             }
         }
@@ -70,9 +70,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             int ret = -9999;
             alInfoData = null;
 
-            SQLiteDBConnection.ExecTransCommand(_sqlSqlFMServerCameraInfo.GetAlarmLinkageInfoExecTrans, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(_sqlAlarmLinkageInfo.GetAlarmLinkageInfoExecTrans, 0, 1000);
 
-            alInfoData = new Collection<AlarmLinkageModel>(this._sqlSqlFMServerCameraInfo.DataAlarmLinkageInfo);
+            alInfoData = new Collection<AlarmLinkageModel>(this._sqlAlarmLinkageInfo.DataAlarmLinkageInfo);
             if (alInfoData.Count == 0)
             {
                 ret = 1;

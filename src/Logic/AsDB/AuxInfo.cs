@@ -36,9 +36,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             APLog.Print("AsDB", APLog.LogLevel.API, "GetAuxInfo.GetAuxInfoList()");
 
             // SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlAuxInfo.GetAuxInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlAuxInfo.GetAuxInfo;
             _sqlAuxInfo.CameraID = cameraID;
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             auxInfoList = _sqlAuxInfo.AuxInfo;
 
@@ -76,11 +76,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             Boolean result = false;
 
             // SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlAuxInfo.CheckAuxInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlAuxInfo.CheckAuxInfo;
             _sqlAuxInfo.CameraID = cameraID;
             _sqlAuxInfo.AuxID = auxId;
 
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             // 0：存在する
             if (_sqlAuxInfo.Result == 0)
@@ -103,11 +103,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             APLog.Print("AsDB", APLog.LogLevel.API, "AuxInfo.DeleteAuxInfo()");
 
             // SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlAuxInfo.DeleteAuxInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlAuxInfo.DeleteAuxInfo;
 
             _sqlAuxInfo.CameraID = cameraID;
 
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             return 0;
         }

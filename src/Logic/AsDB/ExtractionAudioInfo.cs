@@ -12,7 +12,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
     ///</summary>
     public class ExtractionAudioInfo :IExtractionAudioInfo, ICommand, IDisposable
     {
-        private SqlExtractionAudioInfo _sqlSqlExAudioInfo = null;
+        private SqlExtractionAudioInfo _sqlExAudioInfo = null;
 
         /// <summary>
         /// 音声伸縮情報クラス
@@ -20,7 +20,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public ExtractionAudioInfo()
         {
             //ワーク変数にグローバル変数をセットする
-            _sqlSqlExAudioInfo = new SqlExtractionAudioInfo();
+            _sqlExAudioInfo = new SqlExtractionAudioInfo();
         }
 
         /// <summary>
@@ -39,10 +39,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             if (disposing)
             {
-                if (_sqlSqlExAudioInfo != null)
+                if (_sqlExAudioInfo != null)
                 {
-                    _sqlSqlExAudioInfo.Dispose();
-                    _sqlSqlExAudioInfo = null;
+                    _sqlExAudioInfo.Dispose();
+                    _sqlExAudioInfo = null;
                 }
             }
         }
@@ -59,8 +59,8 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             // 戻り値初期設定
             Int32 rtn = -9999;
 
-            SQLiteDBConnection.ExecTransCommand(_sqlSqlExAudioInfo.GetExtractionAudioInfo, 0, 1000);
-            exAudioInfo = new Dictionary<int, Dictionary<int, ExtractionAudioModel>>(_sqlSqlExAudioInfo.ExAudioInfo);
+            SQLiteDBConnection.ExecTransCommand(_sqlExAudioInfo.GetExtractionAudioInfo, 0, 1000);
+            exAudioInfo = new Dictionary<int, Dictionary<int, ExtractionAudioModel>>(_sqlExAudioInfo.ExAudioInfo);
 
             if(exAudioInfo.Count == 0)
             {
@@ -84,8 +84,8 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             // ログ出力
             APLog.Print("AsDB", APLog.LogLevel.API, "ExtractionAudioInfo.SetExtractionAudioInfo()");
 
-            _sqlSqlExAudioInfo.ExAudioInfo = exAudioInfo;
-            SQLiteDBConnection.ExecTransCommand(_sqlSqlExAudioInfo.SetExtractionAudioInfo, 0, 1000);
+            _sqlExAudioInfo.ExAudioInfo = exAudioInfo;
+            SQLiteDBConnection.ExecTransCommand(_sqlExAudioInfo.SetExtractionAudioInfo, 0, 1000);
 
             return 0;
         }

@@ -24,14 +24,14 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         // <summary>
         // FMServer用カメラ取得DB作成
         // </summary>
-        private SqlFMServerCameraInfo _sqlSqlFMServerCameraInfo = null;
+        private SqlFMServerCameraInfo _sqlFMServerCameraInfo = null;
 
         /// <summary>
         /// コンストラクタ
         /// </summary>
         public FMServerCameraInfo()
         {
-            this._sqlSqlFMServerCameraInfo = new SqlFMServerCameraInfo();
+            this._sqlFMServerCameraInfo = new SqlFMServerCameraInfo();
         }
 
         #region "IDisposable メンバ関係 "
@@ -52,10 +52,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             if (disposing)
             {
-                if (this._sqlSqlFMServerCameraInfo != null)
+                if (this._sqlFMServerCameraInfo != null)
                 {
-                    this._sqlSqlFMServerCameraInfo.Dispose();
-                    this._sqlSqlFMServerCameraInfo = null;
+                    this._sqlFMServerCameraInfo.Dispose();
+                    this._sqlFMServerCameraInfo = null;
                 }
             }
         }
@@ -106,10 +106,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             int ret = -9999;
 
-            SQLiteDBConnection.ExecTransCommand(this._sqlSqlFMServerCameraInfo.GetCategoryInfo, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(this._sqlFMServerCameraInfo.GetCategoryInfo, 0, 1000);
 
-            categoryList = new SortedList<int, string>(this._sqlSqlFMServerCameraInfo.CategoryList);
-            colorList = new SortedList<int, int[]>(this._sqlSqlFMServerCameraInfo.ColorList);
+            categoryList = new SortedList<int, string>(this._sqlFMServerCameraInfo.CategoryList);
+            colorList = new SortedList<int, int[]>(this._sqlFMServerCameraInfo.ColorList);
 
             if (categoryList.Count == 0)
             {
@@ -136,10 +136,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             int ret = -9999;
 
-            this._sqlSqlFMServerCameraInfo.EquipmentID = equipmentId;
-            SQLiteDBConnection.ExecTransCommand(this._sqlSqlFMServerCameraInfo.GetCameraInfoExecTrans, 0, 1000);
+            this._sqlFMServerCameraInfo.EquipmentID = equipmentId;
+            SQLiteDBConnection.ExecTransCommand(this._sqlFMServerCameraInfo.GetCameraInfoExecTrans, 0, 1000);
 
-            cameraInfo = new Collection<FMServerCameraInfoModel.FMSERVER_CAMERA_INFO>(this._sqlSqlFMServerCameraInfo.DataFMSCamInfo);
+            cameraInfo = new Collection<FMServerCameraInfoModel.FMSERVER_CAMERA_INFO>(this._sqlFMServerCameraInfo.DataFMSCamInfo);
 
             if (cameraInfo.Count == 0)
             {

@@ -39,9 +39,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             APLog.Print("AsDB", APLog.LogLevel.API, "FishEyeCropInfo.GetCroppingSettingInfoList()");
 
             //SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlFishEyeCropInfo.GetFishEyeCropInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlFishEyeCropInfo.GetFishEyeCropInfo;
             _sqlFishEyeCropInfo.CameraID = cameraID;
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             fisheyeCropInfo = _sqlFishEyeCropInfo.FishEyeCropInfo;
 
@@ -76,10 +76,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             Boolean result = false;
 
             // SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlFishEyeCropInfo.CheckFishEyeCropInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlFishEyeCropInfo.CheckFishEyeCropInfo;
             _sqlFishEyeCropInfo.CameraID = cameraID;
 
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             // 0：存在する
             if (_sqlFishEyeCropInfo.Result == 0)
@@ -102,11 +102,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             APLog.Print("AsDB", APLog.LogLevel.API, "FishEyeCropInfo.DeleteFishEyeCropInfo()");
 
             // SQL実行
-            SQLiteDBConnection.ExecTransCommandCallback def = _sqlFishEyeCropInfo.DeleteFishEyeCropInfo;
+            SQLiteDBConnection.ExecTransCommandCallback dlg = _sqlFishEyeCropInfo.DeleteFishEyeCropInfo;
 
             _sqlFishEyeCropInfo.CameraID = cameraID;
 
-            SQLiteDBConnection.ExecTransCommand(def, 0, 1000);
+            SQLiteDBConnection.ExecTransCommand(dlg, 0, 1000);
 
             return 0;
         }

@@ -84,22 +84,22 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             this._sqlMicLinkageInfo.NetworkMicID = networkMicID;
 
             SQLiteDBConnection.ExecTransCommand(this._sqlMicLinkageInfo.GetNetworkMicInfo, 0, 1000);
-            CameraModel micCcommonInfo = this._sqlMicLinkageInfo.NetworkMic;
-            if (micCcommonInfo == null)
+            CameraModel micCommonInfo = this._sqlMicLinkageInfo.NetworkMic;
+            if (micCommonInfo == null)
             {
                 micInfo = new EquipmentModel();
                 return 1;
             }
             EquipmentInfo _equipmentInfo = new EquipmentInfo();
 
-            if (_equipmentInfo.GetEquipmentInfo(micCcommonInfo.EquipmentId, out micInfo) != DBReturnCode.SUCCESSFUL)
+            if (_equipmentInfo.GetEquipmentInfo(micCommonInfo.EquipmentId, out micInfo) != DBReturnCode.SUCCESSFUL)
             {
                 ret = 1;
             }
             else
             {
                 ret = DBReturnCode.SUCCESSFUL;
-                micInfo.CameraList.Add(1, micCcommonInfo);
+                micInfo.CameraList.Add(1, micCommonInfo);
             }
             _equipmentInfo.Dispose();
             return ret;

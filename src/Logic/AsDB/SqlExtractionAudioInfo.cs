@@ -64,30 +64,30 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 {
                     while (dr.Read())
                     {
-                        ExtractionAudioModel _exA = new ExtractionAudioModel();
+                        ExtractionAudioModel exAudio = new ExtractionAudioModel();
 
-                        _exA.CameraID = Convert.ToInt32(dr["CAMERA_ID"]);
-                        _exA.GroupSeqID = Convert.ToInt32(dr["GROUP_SEQ_ID"]);
-                        _exA.ExtractionAudioEnable01 = Convert.ToBoolean(Convert.ToInt32(dr["EXTRACTION_AUDIO_ENABLE_01"]));
-                        _exA.ExtractionAudioHorizontal01 = Convert.ToInt32(dr["EXTRACTION_AUDIO_HORIZONTAL_01"]);
-                        _exA.ExtractionAudioVertical01 = Convert.ToInt32(dr["EXTRACTION_AUDIO_VERTICAL_01"]);
-                        _exA.ExtractionAudioEnable02 = Convert.ToBoolean(Convert.ToInt32(dr["EXTRACTION_AUDIO_ENABLE_02"]));
-                        _exA.ExtractionAudioHorizontal02 = Convert.ToInt32(dr["EXTRACTION_AUDIO_HORIZONTAL_02"]);
-                        _exA.ExtractionAudioVertical02 = Convert.ToInt32(dr["EXTRACTION_AUDIO_VERTICAL_02"]);
-                        _exA.VoiceClear = Convert.ToInt32(dr["VOICE_CLEAR"]);
-                        _exA.NoiseReduction = Convert.ToInt32(dr["NOISE_REDUCTION"]);
-                        _exA.MicVolume = Convert.ToInt32(dr["MIC_VOLUME"]);
+                        exAudio.CameraID = Convert.ToInt32(dr["CAMERA_ID"]);
+                        exAudio.GroupSeqID = Convert.ToInt32(dr["GROUP_SEQ_ID"]);
+                        exAudio.ExtractionAudioEnable01 = Convert.ToBoolean(Convert.ToInt32(dr["EXTRACTION_AUDIO_ENABLE_01"]));
+                        exAudio.ExtractionAudioHorizontal01 = Convert.ToInt32(dr["EXTRACTION_AUDIO_HORIZONTAL_01"]);
+                        exAudio.ExtractionAudioVertical01 = Convert.ToInt32(dr["EXTRACTION_AUDIO_VERTICAL_01"]);
+                        exAudio.ExtractionAudioEnable02 = Convert.ToBoolean(Convert.ToInt32(dr["EXTRACTION_AUDIO_ENABLE_02"]));
+                        exAudio.ExtractionAudioHorizontal02 = Convert.ToInt32(dr["EXTRACTION_AUDIO_HORIZONTAL_02"]);
+                        exAudio.ExtractionAudioVertical02 = Convert.ToInt32(dr["EXTRACTION_AUDIO_VERTICAL_02"]);
+                        exAudio.VoiceClear = Convert.ToInt32(dr["VOICE_CLEAR"]);
+                        exAudio.NoiseReduction = Convert.ToInt32(dr["NOISE_REDUCTION"]);
+                        exAudio.MicVolume = Convert.ToInt32(dr["MIC_VOLUME"]);
 
-                        if (_exAudioInfo.ContainsKey(_exA.CameraID))
+                        if (_exAudioInfo.ContainsKey(exAudio.CameraID))
                         {
                             // カメラＩＤで既にテーブルに作成されている場合
-                            _exAudioInfo[_exA.CameraID].Add(_exA.GroupSeqID, _exA);
+                            _exAudioInfo[exAudio.CameraID].Add(exAudio.GroupSeqID, exAudio);
                         }
                         else
                         {
-                            Dictionary<int, ExtractionAudioModel> _exAm = new Dictionary<int, ExtractionAudioModel>();
-                            _exAm.Add(_exA.GroupSeqID, _exA);
-                            _exAudioInfo.Add(_exA.CameraID, _exAm);
+                            Dictionary<int, ExtractionAudioModel> exAudioByGroup = new Dictionary<int, ExtractionAudioModel>();
+                            exAudioByGroup.Add(exAudio.GroupSeqID, exAudio);
+                            _exAudioInfo.Add(exAudio.CameraID, exAudioByGroup);
                         }
                     }
                 }
@@ -145,7 +145,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 throw new ArgumentNullException("dbConnect");
             }
             
-            bool _res = false;
+            bool exists = false;
 
             sqlCheckExtractionAudioInfo.Parameters["@cameraID"].Value = camID;
             sqlCheckExtractionAudioInfo.Parameters["@grpSeqID"].Value = grpID;
@@ -157,18 +157,18 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 dr.Read();
                 if (Convert.ToInt32(dr["USAGES"]) > 0)
                 {
-                    _res = true;
+                    exists = true;
                 }
                 else
                 {
-                    _res = false;
+                    exists = false;
                 }
             }
             finally
             {
                 dr.Close();
             }
-            return _res;
+            return exists;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using System.Data.SqlClient;
 using Lorvolin.Bus.Asx.FW.APLogLib;
 using Lorvolin.Bus.Asx.FW.DBConnectionLib;
 using Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel;
@@ -106,11 +105,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     // DB結果からプリセット設定情報を取得する。
                     while (dataReader.Read())
                     {
-                        PresetInfoModel tempData = new PresetInfoModel();
-                        tempData.CameraID = _cameraID;
-                        tempData.PresetID = Convert.ToInt32(dataReader["PRESET_ID"]);
-                        tempData.PresetName = dataReader["PRESET_NAME"].ToString();
-                        _presetInfo.Add(tempData);
+                        PresetInfoModel presetInfo = new PresetInfoModel();
+                        presetInfo.CameraID = _cameraID;
+                        presetInfo.PresetID = Convert.ToInt32(dataReader["PRESET_ID"]);
+                        presetInfo.PresetName = dataReader["PRESET_NAME"].ToString();
+                        _presetInfo.Add(presetInfo);
                     }
                 }
             }
@@ -137,17 +136,17 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 throw new ArgumentNullException("dbConnect");
             }
 
-            foreach (PresetInfoModel tempData in this._presetInfo)
+            foreach (PresetInfoModel presetInfo in this._presetInfo)
             {
-                if (!CheckPresetInfo(dbConnect, tempData.CameraID, tempData.PresetID))
+                if (!CheckPresetInfo(dbConnect, presetInfo.CameraID, presetInfo.PresetID))
                 {
                     //insert
-                    AddPresetInfo(dbConnect, tempData);
+                    AddPresetInfo(dbConnect, presetInfo);
                 }
                 else
                 {
                     //update
-                    UpdatePresetInfo(dbConnect, tempData);
+                    UpdatePresetInfo(dbConnect, presetInfo);
                 }
             }
         }
@@ -216,7 +215,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 throw new ArgumentNullException("dbConnect");
             }
 
-            bool tempBool = false;
+            bool exists = false;
             
             //データ抽出
             sqlCheckPresetInfo.Parameters["@cameraId"].Value = camID;
@@ -228,11 +227,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 dataReader.Read();
                 if (Convert.ToInt32(dataReader["USAGES"]) > 0)
                 {
-                    tempBool = true;
+                    exists = true;
                 }
                 else
                 {
-                    tempBool = false;
+                    exists = false;
                 }
             }
             finally
@@ -240,7 +239,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 // リーダ解放
                 dataReader.Close();
             }
-            return tempBool;
+            return exists;
         }
 
         /// <summary>

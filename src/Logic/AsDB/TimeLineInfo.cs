@@ -293,7 +293,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             //ログ出力
             FW.APLogLib.APLog.Print("AsDB", APLog.LogLevel.Debug, "TimeLineInfo.GetTimeLineInfo()");
 
-            int resultProProxy = 0;
+            int serverResult = 0;
             int ret = -9999;
             timeLineData = null;
             try
@@ -312,7 +312,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 //リモートの場合
                 if (serverUrl.Length > 0)
                 {
-                    resultProProxy = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback2, 5, 1000);
+                    serverResult = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback2, 5, 1000);
                 }
                 //ローカルの場合
                 else
@@ -325,7 +325,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     ret = 0;
                     timeLineData = sqlTimeLineInfo.TimeLineInfoResults;
                 }
-                else if (resultProProxy == 0)
+                else if (serverResult == 0)
                 {
                     //データなし
                     ret = 1;
@@ -362,7 +362,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             //ログ出力
             FW.APLogLib.APLog.Print("AsDB", APLog.LogLevel.Debug, "TimeLineInfo.GetTimeLineInfo()");
 
-            int resultProProxy = 0;
+            int serverResult = 0;
             int ret = -9999;
             timeLineData = null;
             try
@@ -375,7 +375,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     ret = 0;
                     timeLineData = sqlTimeLineInfo.TimeLineInfoModels;
                 }
-                else if (resultProProxy == 0)
+                else if (serverResult == 0)
                 {
                     //データなし
                     ret = 1;
@@ -560,7 +560,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             //ログ出力
             FW.APLogLib.APLog.Print("AsDB", APLog.LogLevel.Debug, "TimeLineInfo.GetTimeLineColRangeInfo()");
 
-            int resultProProxy = 0;
+            int serverResult = 0;
             int ret = -9999;
             timeLineColRangeData = null;
             try
@@ -579,7 +579,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 //リモートの場合
                 if (serverUrl.Length > 0)
                 {
-                    resultProProxy = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback2, 5, 1000);
+                    serverResult = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback2, 5, 1000);
                 }
                 //ローカルの場合
                 else
@@ -592,7 +592,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     ret = 0;
                     timeLineColRangeData = sqlTimeLineInfo.TimeLineColRangeResults;
                 }
-                else if (resultProProxy == 0)
+                else if (serverResult == 0)
                 {
                     //データなし
                     ret = 1;
@@ -760,7 +760,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             //ログ出力
             FW.APLogLib.APLog.Print("AsDB", APLog.LogLevel.Debug, "TimeLineInfo.GetLifeTimeInfo()");
 
-            int resultProProxy = 0;
+            int serverResult = 0;
             int ret = -9999;
             lifeTime = new DateTime();
             try
@@ -771,7 +771,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
                 if (serverUrl.Length > 0)
                 {
-                    resultProProxy = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback, 5, 1000);
+                    serverResult = SQLiteDBConnection.ExecTransCommand("TimeLineNet", serverUrl, execTransCommandCallback, 5, 1000);
                 }
                 else
                 {
@@ -784,7 +784,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                     ret = 0;
                     lifeTime = sqlTimeLineInfo.DataLifeTime;
                 }
-                else if (resultProProxy == 0)
+                else if (serverResult == 0)
                 {
                     ret = 1;
                 }
