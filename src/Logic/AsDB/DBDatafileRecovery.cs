@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 
-using SqlClient=System.Data.SQLite;
 using APLog=Lorvolin.Bus.Asx.FW.APLogLib.APLog;
 
 

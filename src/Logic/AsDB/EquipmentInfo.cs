@@ -309,7 +309,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                         SetEquipmentModels(i, em, equipmentInfoTable);
 
                         // 機器の種類ごとに格納
-                        if (em.CatalogName == "ASR500" && em.EquipmentType == 0)
+                        if (em.CatalogName == "ASR500" && em.EquipmentType == (int)DBEquipmentType.Recorder)
                             recorder.Add(em);
                     }
 

@@ -72,7 +72,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// </summary>
 		public void GetFishEyeCropInfo(SQLiteDBConnection dbConnect)
         {
-			APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlCroppingInfo.GetFishEyeCropInfo()");
+			APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlCroppingInfo.GetFishEyeCropInfo()");
 
             if (dbConnect == null)
             {
@@ -135,7 +135,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// </summary>
         public void SetFishEyeCropInfo(SQLiteDBConnection dbConnect)
         {
-            APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.SetFishEyeCropInfo()");
+            APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.SetFishEyeCropInfo()");
 
             if (dbConnect == null)
             {
@@ -187,7 +187,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// </summary>
         public void DeleteFishEyeCropInfo(SQLiteDBConnection dbConnect)
         {
-            APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlCroppingInfo.DeleteFishEyeCropInfo()");
+            APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlCroppingInfo.DeleteFishEyeCropInfo()");
 
             if (dbConnect == null)
             {
@@ -221,7 +221,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// <returns>true：存在する、false：存在しない</returns>
         private bool CheckFishEyeCropInfo(SQLiteDBConnection dbConnect,int camID)
         {
-            APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.CheckFishEyeCropInfo()");
+            APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.CheckFishEyeCropInfo()");
 
             if (dbConnect == null)
             {
@@ -257,7 +257,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// <param name="fisheyeCropInfoModel">データモデル</param>
         private void AddFishEyeCropInfo(SQLiteDBConnection dbConnect, FishEyeCropInfoModel fisheyeCropInfoModel)
         {
-            APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.AddFishEyeCropInfo()");
+            APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.AddFishEyeCropInfo()");
 
             if (dbConnect == null)
             {
@@ -301,7 +301,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         /// <param name="fisheyeCropInfoModel">魚眼カメラID情報</param>
         private void UpdateFishEyeCropInfo(	SQLiteDBConnection dbConnect, FishEyeCropInfoModel fisheyeCropInfoModel)
         {
-            APLog.Print("AsDB", (APLog.LogLevel)(int)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.UpdateFishEyeCropInfo()");
+            APLog.Print("AsDB", (APLog.LogLevel)AsbLogLevel.LOG_PROBE, "SqlFishEyeCropInfo.UpdateFishEyeCropInfo()");
 
             if (dbConnect == null)
             {

@@ -82,15 +82,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             try
             {
-                SqlSystemSetting dataEngine = new SqlSystemSetting();
-                SQLiteCommand sqlCommand = dataEngine.SqlGetSystemSetting;
-
                 if (dbConnect == null)
                 {
                     throw new System.ArgumentNullException("dbConnect");
                 }
 
-                DataSet ds = dbConnect.ExecLoadTable("SYSTEMSETTING", sqlCommand);
+                DataSet ds = dbConnect.ExecLoadTable("SYSTEMSETTING", this.SqlGetSystemSetting);
                 if (ds.Tables["SYSTEMSETTING"].Rows.Count != 0)
                 {
                     this.SystemSettingInfoTable = ds.Tables["SYSTEMSETTING"];
