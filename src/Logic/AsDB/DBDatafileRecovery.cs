@@ -83,12 +83,12 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 // 逎・Norm・・
                 if ((this.Recovery() == false))
                 {
-                    _state = 2;
+                    _state = DBFileRecoveryError;
                 }
                 else
                 {
                     // 逎・Norm・・
-                    _state = 1;
+                    _state = DBFileRecoveryOK;
                 }
             }
         }
