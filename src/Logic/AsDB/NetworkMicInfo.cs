@@ -90,9 +90,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 micInfo = new EquipmentModel();
                 return 1;
             }
-            EquipmentInfo _equipmentInfo = new EquipmentInfo();
+            EquipmentInfo equipmentInfo = new EquipmentInfo();
 
-            if (_equipmentInfo.GetEquipmentInfo(micCommonInfo.EquipmentId, out micInfo) != DBReturnCode.SUCCESSFUL)
+            if (equipmentInfo.GetEquipmentInfo(micCommonInfo.EquipmentId, out micInfo) != DBReturnCode.SUCCESSFUL)
             {
                 ret = 1;
             }
@@ -101,7 +101,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 ret = DBReturnCode.SUCCESSFUL;
                 micInfo.CameraList.Add(1, micCommonInfo);
             }
-            _equipmentInfo.Dispose();
+            equipmentInfo.Dispose();
             return ret;
         }
 

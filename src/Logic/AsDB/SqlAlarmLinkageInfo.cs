@@ -49,7 +49,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             APLog.Print(APLog.LogType.AsDBLogic, APLog.LogLevel.Trace, "SqlCamera.GetCameraInfoExecTrans()");
 
-            StringBuilder sbCamSelect = new StringBuilder();
+            StringBuilder sbAlarmLinkageSelect = new StringBuilder();
 
             // アラーム連携データ
             _dataAlarmLinkageInfo = new Collection<AlarmLinkageModel>();
@@ -58,13 +58,13 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
             // アラーム連携情報
             SQLiteCommand cmd = this.sqlGetFMserverCameraInfo;
 
-            sbCamSelect.Append(" SELECT ");
-            sbCamSelect.Append("ALARM_LINKAGE_ID, CAMERA_ID, ALARM_TYPE, GROUP_SEQ ");
-            sbCamSelect.Append("FROM T_MALARM_LINKAGE ");
+            sbAlarmLinkageSelect.Append(" SELECT ");
+            sbAlarmLinkageSelect.Append("ALARM_LINKAGE_ID, CAMERA_ID, ALARM_TYPE, GROUP_SEQ ");
+            sbAlarmLinkageSelect.Append("FROM T_MALARM_LINKAGE ");
 
-            sbCamSelect.Append(" ORDER BY ALARM_LINKAGE_ID");
+            sbAlarmLinkageSelect.Append(" ORDER BY ALARM_LINKAGE_ID");
 
-            cmd.CommandText = sbCamSelect.ToString();
+            cmd.CommandText = sbAlarmLinkageSelect.ToString();
 
             if (dbConnect == null)
             {

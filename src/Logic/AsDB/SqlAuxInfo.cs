@@ -245,7 +245,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 throw new ArgumentNullException("dbConnect");
             }
 
-            bool isOk = false;
+            bool exists = false;
 
             this.sqlCheckAuxInfo.Parameters["@cameraId"].Value = camID;
             this.sqlCheckAuxInfo.Parameters["@auxId"].Value = auxID;
@@ -256,11 +256,11 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 reader.Read();
                 if (Convert.ToInt32(reader["USAGES"]) > 0)
                 {
-                    isOk = true;
+                    exists = true;
                 }
                 else
                 {
-                    isOk = false;
+                    exists = false;
                 }
             }
             finally
@@ -268,7 +268,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
                 reader.Close();
             }
 
-            return isOk;
+            return exists;
         }
 
         /// <summary>

@@ -171,7 +171,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 				throw new ArgumentNullException("dbConnect");
 			}
 
-			bool IsExist = false;
+			bool isExist = false;
 
 			// Set query parameter
 			sqlCheckCroppingResolutionInfo.Parameters["@cameraId"].Value = camID;
@@ -182,15 +182,15 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
 				if (Convert.ToInt32(dr["USAGES"]) > 0)
 				{
-					IsExist = true;
+					isExist = true;
 				}
 				else
 				{
-					IsExist = false;
+					isExist = false;
 				}
 			}
 
-			return IsExist;
+			return isExist;
 		}
 
 		/// <summary>	
