@@ -159,10 +159,9 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             try
             {
-                File.Delete(_dbPath);
-
                 if (File.Exists(_recovPath))
                 {
+                    File.Delete(_dbPath);
                     File.Copy(_recovPath, _dbPath);
                 }
                 else

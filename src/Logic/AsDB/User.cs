@@ -265,7 +265,7 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
 
             user = this._sqlUser.User;
 
-            return DBReturnCode.SUCCESSFUL;
+            return user != null ? DBReturnCode.SUCCESSFUL : 1;
         }
 
         /// <summary>

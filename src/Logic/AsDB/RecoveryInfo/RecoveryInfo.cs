@@ -33,6 +33,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public int GetASDBRecoveryInfo()
         {
             APLog.Print(APLog.LogLabel.AsDB, APLog.LogLevel.Info, "RecoveryInfo.GetASDBRecoveryInfo()");
+            if (_sqlRecoveryInfo != null)
+            {
+                _sqlRecoveryInfo.Dispose();
+            }
             _sqlRecoveryInfo = new SqlRecoveryInfo();
             SQLiteDBConnection.ExecTransCommand(new SQLiteDBConnection.ExecTransCommandCallback(_sqlRecoveryInfo.GetASDBRecoveryInfo));
             if (_sqlRecoveryInfo.RecoveryInfo == null)
@@ -46,6 +50,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         public int GetASTLDBRecoveryInfo()
         {
             APLog.Print(APLog.LogLabel.AsDB, APLog.LogLevel.Info, "RecoveryInfo.GetASTLDBRecoveryInfo()");
+            if (_sqlRecoveryInfo != null)
+            {
+                _sqlRecoveryInfo.Dispose();
+            }
             _sqlRecoveryInfo = new SqlRecoveryInfo();
             SQLiteDBConnection.ExecTransCommand(new SQLiteDBConnection.ExecTransCommandCallback(_sqlRecoveryInfo.GetASTLDBRecoveryInfo));
             if (_sqlRecoveryInfo.RecoveryInfo == null)

@@ -33,6 +33,10 @@ namespace Lorvolin.Bus.Asx.Logic.AsDB
         {
             APLog.Print("AsDB", APLog.LogLevel.TRACE, "ADConnectInfo.GetADConnectInfo()");
 
+            if (_sqlADConnectInfo != null)
+            {
+                _sqlADConnectInfo.Dispose();
+            }
             _sqlADConnectInfo = new SqlADConnectInfo();
 
             SQLiteDBConnection.ExecTransCommand(new SQLiteDBConnection.ExecTransCommandCallback(_sqlADConnectInfo.GetADConnectSettingInfo), 0, 1000);
